@@ -1,0 +1,164 @@
+using System;
+using System.Globalization;
+using System.Windows.Forms;
+using CamBam.CAD;
+using CamBam.Geom;
+using System.Configuration;
+
+namespace Texturize
+{
+    public partial class TexturizeProperties : Form
+    {
+        /// <summary>
+        /// Writes every option to the mapped config file named by ConfigFile; any failure,
+        /// including a missing or unwritable file, is swallowed and nothing is saved.
+        /// </summary>
+        public void SaveConfig()
+        {
+            Configuration cfg;
+            try
+            {
+            ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();fileMap.ExeConfigFilename = ConfigFile;
+            cfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+            // Each axis flag is stored as a separate "True"/"False" string so it can be read back
+            // with Boolean.TryParse.
+            StoreSetting(cfg, "flat_x", ((Flatness & Flat.FlatX) == Flat.FlatX).ToString());
+            // Numbers use the invariant culture so 0.5 is written as "0.5" on every machine,
+            // matching how the values are read back.
+            StoreSetting(cfg, "jitter_min_x", JitterMinX.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "jitter_max_x", JitterMaxX.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "flat_y", ((Flatness & Flat.FlatY) == Flat.FlatY).ToString());
+            StoreSetting(cfg, "jitter_max_y", JitterMaxY.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "jitter_min_y", JitterMinY.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "flat_z", ((Flatness & Flat.FlatZ) == Flat.FlatZ).ToString());
+            StoreSetting(cfg, "jitter_max_z", JitterMaxZ.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "jitter_min_z", JitterMinZ.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "fill_stepover", FillStepover.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "fill_margin", FillMargin.ToString(CultureInfo.InvariantCulture));
+            // The segment size is stored under the key "margin_precision"; reading code must use
+            // that key.
+            StoreSetting(cfg, "margin_precision", SegmentSize.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "display_side", menuPositionBox.Text);
+            StoreSetting(cfg, "gouge_detail", AmountTrackBar.Value.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "show_margins", checkSmooth.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "double_x_density", checkCompactMode.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "use_gouge", DefaultRadio.Checked.ToString(CultureInfo.InvariantCulture));
+            cfg.Save();
+            }
+            catch (Exception)
+            {
+                
+            }
+        }
+
+        private void ApplyControlValues()
+        {
+            double stepover; double margin;
+            double maxX; double minX; double maxY; double minY; double maxZ; double minZ;
+            double segment;
+            // Flatness is rebuilt from three check boxes, each adding one axis bit; all unchecked
+            // gives Flat.None.
+            Flatness = ((checkUseGouge.Checked ? Flat.FlatZ : Flat.None) | (checkShowMargins.Checked ? Flat.FlatY : Flat.None) | (checkDoubleXDensity.Checked ? Flat.FlatX : Flat.None));
+            // Parsing here uses the current culture, and text that does not parse leaves 0, so a
+            // blank or invalid box sets the value to zero.
+            Double.TryParse(stepoverBox.Text, out stepover);
+            FillStepover = stepover;
+            Double.TryParse(marginBox.Text, out margin);
+            FillMargin = margin;
+            Double.TryParse(jitterMaxXBox.Text, out maxX);
+            JitterMaxX = maxX;
+            Double.TryParse(jitterMinXBox.Text, out minX);
+            JitterMinX = minX;
+            Double.TryParse(jitterMaxYBox.Text, out maxY);
+            JitterMaxY = maxY;
+            Double.TryParse(jitterMinYBox.Text, out minY);
+            JitterMinY = minY;
+            Double.TryParse(jitterMaxZBox.Text, out maxZ);
+            JitterMaxZ = maxZ;
+            Double.TryParse(jitterMinZBox.Text, out minZ);
+            JitterMinZ = minZ;
+            Double.TryParse(segmentSizeBox.Text, out segment);
+            SegmentSize = segment;
+            // If the menu position text cannot be resolved, the assignments after it in this block
+            // are skipped and keep their previous values.
+            try
+            {MenuPosition = ResolveMenuPosition(menuPositionBox.Text);
+            UseGouge = DefaultRadio.Checked;
+            ShowMargins = checkSmooth.Checked;
+            DoubleXDensity = checkCompactMode.Checked;
+            GougeDetail = AmountTrackBar.Value;}
+            catch
+            {}
+
+        }
+
+        private void ReadCheckBoxSetting(Configuration cfg, string name, CheckBox input)
+        {
+            string value;
+            bool check;
+            // A missing key is treated as "false", and unparseable text also leaves the box
+            // unchecked.
+            value = (cfg.AppSettings.Settings[name]?.Value ?? "false");
+            Boolean.TryParse(value, out check);
+            input.Checked = check;
+
+        }
+        private void ReadRadioButtonSetting(Configuration cfg, string name, RadioButton input)
+        {
+            string value;
+            bool check;
+            value = (cfg.AppSettings.Settings[name]?.Value ?? "false");
+            Boolean.TryParse(value, out check);
+            input.Checked = check;
+
+        }
+
+        private void ReadIntSetting(Configuration cfg, string name, out int input)
+        {
+            string value;
+            int check;
+            value = cfg.AppSettings.Settings[name]?.Value;
+            // A missing or non-integer value falls back to 1.
+            if (!Int32.TryParse(value, out check))
+            { input = 1; }
+            else { input = check; }
+        }
+        private void ReadDoubleSetting(Configuration cfg, string name, TextBox input)
+        {
+            string value;
+            double result;
+            value = cfg.AppSettings.Settings[name]?.Value;
+            // A missing or unparseable value leaves the box text unchanged. The parse uses the
+            // current culture, while saved values are invariant, so "0.5" can parse differently
+            // under a comma-decimal culture.
+            if (!Double.TryParse(value, out result))
+            {
+                return;
+            }
+            input.Text = result.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        private void ReadMenuPositionSetting(Configuration cfg, string name, ComboBox input)
+        {
+            string value;
+            MenuPositions result;
+            // Draw is the position used when the key is absent or cannot be resolved.
+            result = MenuPositions.Draw;
+            value = cfg.AppSettings.Settings[name]?.Value;
+            if (value != null)
+            {
+                try
+                {
+
+                    result = ResolveMenuPosition(value);
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show("Ok I ducked that one up");
+                    result = MenuPositions.Draw;
+                }
+            }
+            input.Text = result.ToString();
+        }
+    }
+}
