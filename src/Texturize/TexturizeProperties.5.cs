@@ -35,7 +35,7 @@ namespace Texturize
 
         internal static string FormatSetting(string format, object value, int key1, int key2)
         {
-            return ApiAccessors.FormatText(format, value, 844, 831);
+            return global::App.Drawing.ApiAccessors.FormatText(format, value, 844, 831);
         }
 
         internal static void SetControlName(Control control, string text, int key1, int key2)
@@ -93,12 +93,12 @@ namespace Texturize
 
         internal static bool ValidatePolyline(Polyline polyline, int key1, int key2)
         {
-            return ApiAccessors.IsPolylineClosed(polyline, 169, 232);
+            return global::App.Drawing.ApiAccessors.IsPolylineClosed(polyline, 169, 232);
         }
 
         internal static bool LayerExists(LayerCollection layers, string name, int key1, int key2)
         {
-            return ApiAccessors.HasLayer(layers, name, 512, 633);
+            return global::App.Drawing.ApiAccessors.HasLayer(layers, name, 512, 633);
         }
 
         internal static AppSettingsSection GetAppSettings(Configuration config, int key1, int key2)
