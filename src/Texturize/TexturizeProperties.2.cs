@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CamBam.CAD;
 using CamBam.Geom;
 using System.Configuration;
+using App.Drawing;
 
 namespace Texturize
 {
@@ -22,27 +23,25 @@ namespace Texturize
             cfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
             // Each axis flag is stored as a separate "True"/"False" string so it can be read back
             // with Boolean.TryParse.
-            StoreSetting(cfg, "flat_x", ((Flatness & Flat.FlatX) == Flat.FlatX).ToString());
+            StoreSetting(cfg, "DoubleXDensity", ((Flatness & Flat.FlatX) == Flat.FlatX).ToString());
             // Numbers use the invariant culture so 0.5 is written as "0.5" on every machine,
             // matching how the values are read back.
-            StoreSetting(cfg, "jitter_min_x", JitterMinX.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "jitter_max_x", JitterMaxX.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "flat_y", ((Flatness & Flat.FlatY) == Flat.FlatY).ToString());
-            StoreSetting(cfg, "jitter_max_y", JitterMaxY.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "jitter_min_y", JitterMinY.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "flat_z", ((Flatness & Flat.FlatZ) == Flat.FlatZ).ToString());
-            StoreSetting(cfg, "jitter_max_z", JitterMaxZ.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "jitter_min_z", JitterMinZ.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "fill_stepover", FillStepover.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "fill_margin", FillMargin.ToString(CultureInfo.InvariantCulture));
-            // The segment size is stored under the key "margin_precision"; reading code must use
-            // that key.
-            StoreSetting(cfg, "margin_precision", SegmentSize.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "display_side", menuPositionBox.Text);
-            StoreSetting(cfg, "gouge_detail", AmountTrackBar.Value.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "show_margins", checkSmooth.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "double_x_density", checkCompactMode.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "use_gouge", DefaultRadio.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "JitterMinX", JitterMinX.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "JitterMaxX", JitterMaxX.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "ShowMargins", ((Flatness & Flat.FlatY) == Flat.FlatY).ToString());
+            StoreSetting(cfg, "JitterMaxY", JitterMaxY.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "JitterMinY", JitterMinY.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "UseGouge", ((Flatness & Flat.FlatZ) == Flat.FlatZ).ToString());
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959696), JitterMaxZ.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959697), JitterMinZ.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959703), FillStepover.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "FillMargin", FillMargin.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959701), SegmentSize.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "MenuPosition", menuPositionBox.Text);
+            StoreSetting(cfg, "Flatness", AmountTrackBar.Value.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959722), checkSmooth.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959721), checkCompactMode.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959723), DefaultRadio.Checked.ToString(CultureInfo.InvariantCulture));
             cfg.Save();
             }
             catch (Exception)

@@ -191,7 +191,6 @@ namespace Texturize
             this.CancelButton.Text = ResourceAssemblyLoader.DecodeString(822959634);
             this.toolTip.SetToolTip((System.Windows.Forms.Control)this.CancelButton, ResourceAssemblyLoader.DecodeString(822959633));
             this.CancelButton.UseVisualStyleBackColor = true;
-            this.CancelButton.Click += new System.EventHandler(this.HandleOkClick);
             this.menuPositionBox.FormattingEnabled = true;
             this.menuPositionBox.Location = new System.Drawing.Point(146, 89);
             this.menuPositionBox.Name = ResourceAssemblyLoader.DecodeString(822959632);

@@ -62,14 +62,13 @@ namespace Texturize {
 		private bool doubleXDensityValue;
 
 		/// <summary>
-		/// The order here sets each item's index in menuPositionBox, so reordering or inserting
-		/// names changes which entry a saved position selects.
+		/// The names of the nine MenuPositions, in the order of menuPositionBox's items; a saved
+		/// position is matched by its text, so the order only sets the list's.
 		/// </summary>
 		private readonly string[] presetNames = {
-		                                  	"Pattern", "Evenly Spaced Grid", "Staggered Grid",
-		                                  	"Radial Grid", "Spiral Grid", "Evenly Spaced Rotated Grid",
-		                                  	"Staggered Rotated Grid", "Radial Rotated Grid",
-		                                  	"Spiral Rotated Grid"
+		                                  	"Draw", "Edit", "File",
+		                                  	"Help", "Machining", "Plugins",
+		                                  	"Script", "Tools", "View"
 		                                  };
 
 		public TexturizeProperties() {

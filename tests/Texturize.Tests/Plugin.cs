@@ -64,8 +64,10 @@ namespace Texturize.Tests
 			foreach (KeyValuePair<string, object> value in values)
 			{
 				object control = Field<object>(dialog, value.Key);
-				if (control is TextBox || control is ComboBox)
-					((Control)control).Text = (string)value.Value;
+				if (control is TextBox)
+					((TextBox)control).Text = (string)value.Value;
+				else if (control is ComboBox)
+					((ComboBox)control).SelectedItem = value.Value;
 				else if (control is CheckBox)
 					((CheckBox)control).Checked = (bool)value.Value;
 				else if (control is RadioButton)
@@ -77,13 +79,15 @@ namespace Texturize.Tests
 
 		/// <summary>
 		/// Clicks the command with the drawing as the active view; the user answers the dialog with
-		/// the answer and closes each message box. Returns the captions of the message boxes.
+		/// the answer and closes each message box. Returns the captions of the message boxes; what
+		/// the answer throws closes the dialog and is thrown again.
 		/// </summary>
 		internal static List<string> Run(CADView view, Action<TexturizeProperties> answer)
 		{
 			Ui.ActiveView = view;
 			List<string> captions = new List<string>();
 			HashSet<Form> seen = new HashSet<Form>();
+			Exception failure = null;
 			using (Timer timer = new Timer { Interval = 50 })
 			{
 				timer.Tick += (sender, e) =>
@@ -92,7 +96,15 @@ namespace Texturize.Tests
 					{
 						if (form is TexturizeProperties)
 						{
-							answer((TexturizeProperties)form);
+							try
+							{
+								answer((TexturizeProperties)form);
+							}
+							catch (Exception ex)
+							{
+								failure = ex;
+								form.Close();
+							}
 						}
 						else
 						{
@@ -104,6 +116,8 @@ namespace Texturize.Tests
 				timer.Start();
 				Command.PerformClick();
 			}
+			if (failure != null)
+				throw failure;
 			return captions;
 		}
 
@@ -112,6 +126,14 @@ namespace Texturize.Tests
 		/// </summary>
 		internal static Action<TexturizeProperties> Ok(params object[] changes)
 		{
+			return Answer("OkButton", changes);
+		}
+
+		/// <summary>
+		/// Answers the dialog with the plain settings changed by the changes, then the button.
+		/// </summary>
+		internal static Action<TexturizeProperties> Answer(string button, params object[] changes)
+		{
 			return dialog =>
 			{
 				Set(dialog, Plain);
@@ -119,7 +141,7 @@ namespace Texturize.Tests
 				for (int i = 0; i < changes.Length; i += 2)
 					changed[(string)changes[i]] = changes[i + 1];
 				Set(dialog, changed);
-				Field<Button>(dialog, "OkButton").PerformClick();
+				Field<Button>(dialog, button).PerformClick();
 			};
 		}
 	}
