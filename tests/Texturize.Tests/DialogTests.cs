@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -111,6 +113,22 @@ namespace Texturize.Tests
 			});
 
 			Assert.Equal("8", typed);
+		}
+
+		[Fact]
+		public void HelpShowsNothingAndLeavesTheDialogOpen()
+		{
+			bool open = false;
+			List<string> messages = Plugin.Run(new CADView(), dialog =>
+			{
+				typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(dialog, new object[] { new HelpEventArgs(Point.Empty) });
+				open = dialog.Visible;
+				Plugin.Field<Button>(dialog, "CancelButton").PerformClick();
+			});
+
+			Assert.True(open);
+			Assert.Empty(messages);
 		}
 
 		/// <summary>

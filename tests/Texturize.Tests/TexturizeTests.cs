@@ -125,6 +125,65 @@ namespace Texturize.Tests
 		}
 
 		[Fact]
+		public void GougeIsASineNoDeeperThanAThirdOfItsLength()
+		{
+			CADView view = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
+
+			Plugin.Run(view, Plugin.Ok("DefaultRadio", true, "AmountTrackBar", 2, "jitterMinZBox", "-100", "jitterMaxZBox", "-100"));
+
+			List<Polyline> lines = Lines(view);
+			Assert.NotEmpty(lines);
+			foreach (Polyline line in lines)
+			{
+				// Detail 2: five points between the ends, 30 degrees apart.
+				Assert.Equal(7, line.Points.Count);
+				Point3F a = line.Points[0].Point, b = line.Points[6].Point;
+				double depth = -Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y)) / 3;
+				for (int i = 0; i < 7; i++)
+					Assert.Equal(Math.Sin(i * Math.PI / 6) * depth, line.Points[i].Point.Z, 9);
+			}
+		}
+
+		[Fact]
+		public void FlatBoxesKeepLengthLevelAndOneDepth()
+		{
+			object[] jitter = { "jitterMaxXBox", "1", "jitterMaxYBox", "1", "jitterMinZBox", "-2" };
+			CADView flat = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
+			CADView free = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
+
+			Plugin.Run(flat, Plugin.Ok(jitter.Concat(new object[] { "checkDoubleXDensity", true, "checkShowMargins", true, "checkUseGouge", true }).ToArray()));
+			Plugin.Run(free, Plugin.Ok(jitter));
+
+			List<Polyline> lines = Lines(flat);
+			Assert.NotEmpty(lines);
+			foreach (Polyline line in lines)
+			{
+				Point3F a = line.Points[0].Point, b = line.Points[1].Point;
+				Assert.Equal(a.Y, b.Y, 9);
+				Assert.Equal(a.Z, b.Z);
+				if (b.X < 60)
+					Assert.Equal(5, b.X - a.X, 9);
+			}
+			Assert.Contains(Lines(free), l => l.Points[0].Point.Y != l.Points[1].Point.Y);
+			Assert.Contains(Lines(free), l => l.Points[0].Point.Z != l.Points[1].Point.Z);
+			Assert.Contains(Lines(free), l => l.Points[1].Point.X < 60 && Math.Abs(l.Points[1].Point.X - l.Points[0].Point.X - 5) > 1e-6);
+		}
+
+		[Fact]
+		public void DoubleXDensityAddsARowHalfASegmentAndHalfAStepoverAway()
+		{
+			CADView view = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
+
+			Plugin.Run(view, Plugin.Ok("checkCompactMode", true));
+
+			List<Point3F> starts = Lines(view).Select(l => l.Points[0].Point).ToList();
+			Assert.Contains(starts, p => p.Y == 0 && p.X == 0);
+			Assert.Contains(starts, p => p.Y == 1 && p.X == 2.5);
+			// The first column's extra segment, half a segment to the left, is cut at the outline.
+			Assert.Contains(Lines(view), l => l.Points[0].Point.Y == 1 && l.Points[0].Point.X == 0 && l.Points[1].Point.X == 2.5);
+		}
+
+		[Fact]
 		public void NothingUsableSelectedShowsAMessageAndAddsNothing()
 		{
 			Polyline open = Rectangle(0, 0, 10, 10);
