@@ -167,12 +167,17 @@ namespace Texturize
 			GetBounds(shapes, ref min, ref max);
 
 			// A zero segment size makes each raw segment as long as the selection's right edge
-			// coordinate, so each row starts with a segment reaching past the bounds; the
-			// comparison against double.Epsilon only matches an exact zero.
+			// coordinate, so each row starts with a segment reaching past the bounds; where that
+			// edge is not right of zero, as long as the selection is wide. The comparison against
+			// double.Epsilon only matches an exact zero.
 			if (Math.Abs(Props.SegmentSize - 0d) < double.Epsilon)
-				FillMarginLength = max.X;
+				FillMarginLength = max.X > 0d ? max.X : max.X - min.X;
 			else
 				FillMarginLength = Props.SegmentSize;
+
+			// Rows that do not advance would never end, so this is reported before anything is added
+			if (Props.FillStepover <= 0d)
+				throw new ArgumentOutOfRangeException("FillStepover");
 
 			// Replace the shapes by their margin offsets
 			if (Math.Abs(Props.FillMargin - 0d) > double.Epsilon)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CamBam.CAD;
 using CamBam.UI;
@@ -80,15 +81,28 @@ namespace Texturize.Tests
 		/// <summary>
 		/// Clicks the command with the drawing as the active view; the user answers the dialog with
 		/// the answer and closes each message box. Returns the captions of the message boxes; what
-		/// the answer throws closes the dialog and is thrown again.
+		/// the answer throws closes the dialog and is thrown again. A command still running after a
+		/// minute ends the test run, so a hang fails it.
 		/// </summary>
 		internal static List<string> Run(CADView view, Action<TexturizeProperties> answer)
+		{
+			using (new System.Threading.Timer(Hung, null, 60000, Timeout.Infinite))
+				return Answered(view, answer);
+		}
+
+		private static void Hung(object state)
+		{
+			Console.Error.WriteLine("The command still runs after a minute: it hangs.");
+			Environment.Exit(1);
+		}
+
+		private static List<string> Answered(CADView view, Action<TexturizeProperties> answer)
 		{
 			Ui.ActiveView = view;
 			List<string> captions = new List<string>();
 			HashSet<Form> seen = new HashSet<Form>();
 			Exception failure = null;
-			using (Timer timer = new Timer { Interval = 50 })
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
 			{
 				timer.Tick += (sender, e) =>
 				{

@@ -170,6 +170,18 @@ namespace Texturize.Tests
 		}
 
 		[Fact]
+		public void ZeroSegmentSizeLeftOfZeroLaysRowsAsWideAsTheSelection()
+		{
+			CADView view = Drawing(new Region { OutlineCurve = Rectangle(-30, 0, -10, 10) });
+
+			Plugin.Run(view, Plugin.Ok("segmentSizeBox", "0"));
+
+			List<Polyline> lines = Lines(view);
+			Assert.Equal(new double[] { 0, 2, 4, 6, 8, 10 }, lines.Select(l => l.Points[0].Point.Y));
+			Assert.All(lines, l => Assert.Equal(new[] { -30d, -10d }, l.Points.Select(p => p.Point.X)));
+		}
+
+		[Fact]
 		public void DoubleXDensityAddsARowHalfASegmentAndHalfAStepoverAway()
 		{
 			CADView view = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
@@ -203,6 +215,11 @@ namespace Texturize.Tests
 			List<string> messages = Plugin.Run(null, Plugin.Ok());
 
 			Assert.Equal(new[] { "Texturize error" }, messages);
+
+			// A blank stepover, whose rows would never advance.
+			CADView view = Drawing(Rectangle(0, 0, 10, 10));
+			Assert.Equal(new[] { "Texturize error" }, Plugin.Run(view, Plugin.Ok("stepoverBox", "")));
+			Assert.Single(view.CADFile.ActiveLayer.Entities);
 		}
 	}
 }
