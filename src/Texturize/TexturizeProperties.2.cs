@@ -58,25 +58,25 @@ namespace Texturize
             // Flatness is rebuilt from three check boxes, each adding one axis bit; all unchecked
             // gives Flat.None.
             Flatness = ((checkUseGouge.Checked ? Flat.FlatZ : Flat.None) | (checkShowMargins.Checked ? Flat.FlatY : Flat.None) | (checkDoubleXDensity.Checked ? Flat.FlatX : Flat.None));
-            // Parsing here uses the current culture, and text that does not parse leaves 0, so a
-            // blank or invalid box sets the value to zero.
-            Double.TryParse(stepoverBox.Text, out stepover);
+            // Parsing here uses the invariant culture the boxes are filled in, and text that does
+            // not parse leaves 0, so a blank or invalid box sets the value to zero.
+            Double.TryParse(stepoverBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out stepover);
             FillStepover = stepover;
-            Double.TryParse(marginBox.Text, out margin);
+            Double.TryParse(marginBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out margin);
             FillMargin = margin;
-            Double.TryParse(jitterMaxXBox.Text, out maxX);
+            Double.TryParse(jitterMaxXBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out maxX);
             JitterMaxX = maxX;
-            Double.TryParse(jitterMinXBox.Text, out minX);
+            Double.TryParse(jitterMinXBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minX);
             JitterMinX = minX;
-            Double.TryParse(jitterMaxYBox.Text, out maxY);
+            Double.TryParse(jitterMaxYBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out maxY);
             JitterMaxY = maxY;
-            Double.TryParse(jitterMinYBox.Text, out minY);
+            Double.TryParse(jitterMinYBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minY);
             JitterMinY = minY;
-            Double.TryParse(jitterMaxZBox.Text, out maxZ);
+            Double.TryParse(jitterMaxZBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out maxZ);
             JitterMaxZ = maxZ;
-            Double.TryParse(jitterMinZBox.Text, out minZ);
+            Double.TryParse(jitterMinZBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minZ);
             JitterMinZ = minZ;
-            Double.TryParse(segmentSizeBox.Text, out segment);
+            Double.TryParse(segmentSizeBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out segment);
             SegmentSize = segment;
             // If the menu position text cannot be resolved, the assignments after it in this block
             // are skipped and keep their previous values.
@@ -127,10 +127,9 @@ namespace Texturize
             string value;
             double result;
             value = cfg.AppSettings.Settings[name]?.Value;
-            // A missing or unparseable value leaves the box text unchanged. The parse uses the
-            // current culture, while saved values are invariant, so "0.5" can parse differently
-            // under a comma-decimal culture.
-            if (!Double.TryParse(value, out result))
+            // A missing or unparseable value leaves the box text unchanged. Saved values are
+            // invariant, and so is the parse.
+            if (!Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 return;
             }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CamBam.CAD;
 using Host;
@@ -32,6 +34,29 @@ namespace Texturize.Tests
 			Assert.True(next.ShowMargins);
 			Assert.True(next.DoubleXDensity);
 			Assert.Equal(TexturizeProperties.MenuPositions.Plugins, next.MenuPosition);
+		}
+
+		[Fact]
+		public void DecimalsAreKeptUnderACommaCulture()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				TexturizeProperties dialog = null;
+				Plugin.Run(new CADView(), d =>
+				{
+					dialog = d;
+					Plugin.Ok("stepoverBox", "0.5")(d);
+				});
+
+				Assert.Equal(0.5, dialog.FillStepover);
+				Assert.Equal(0.5, new TexturizeProperties().FillStepover);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
