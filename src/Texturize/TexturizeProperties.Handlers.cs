@@ -11,11 +11,11 @@ namespace Texturize
     {
         private void LayoutControls(object sender, EventArgs e)
         {
-            bool showDetails = DefaultRadio.Checked;
+            bool showDetails = radioGouge.Checked;
             UiHelpers.SetControlAutoSize(NameLabel, showDetails, 57, 114);
             UiHelpers.SetControlAutoSize(HintLabel, showDetails, 504, 435);
             UiHelpers.SetControlAutoSize(ValueLabel, showDetails, 946, 1017);
-            UiHelpers.SetControlAutoSize(AmountTrackBar, showDetails, 973, 902);
+            UiHelpers.SetControlAutoSize(gougeDetailTrackBar, showDetails, 973, 902);
 
             this.ModeGroup.Size = new System.Drawing.Size(this.ModeGroup.Size.Width, showDetails ? 96 : 48);
             // The options group is placed 5 pixels below the mode group, so it follows the mode

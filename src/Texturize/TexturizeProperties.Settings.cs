@@ -38,10 +38,10 @@ namespace Texturize
             StoreSetting(cfg, "FillMargin", FillMargin.ToString(CultureInfo.InvariantCulture));
             StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959701), SegmentSize.ToString(CultureInfo.InvariantCulture));
             StoreSetting(cfg, "MenuPosition", menuPositionBox.Text);
-            StoreSetting(cfg, "Flatness", AmountTrackBar.Value.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959722), checkSmooth.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959721), checkCompactMode.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959723), DefaultRadio.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, "Flatness", gougeDetailTrackBar.Value.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959722), checkShowMargins.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959721), checkDoubleXDensity.Checked.ToString(CultureInfo.InvariantCulture));
+            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959723), radioGouge.Checked.ToString(CultureInfo.InvariantCulture));
             cfg.Save();
             }
             catch (Exception)
@@ -57,7 +57,7 @@ namespace Texturize
             double segment;
             // Flatness is rebuilt from three check boxes, each adding one axis bit; all unchecked
             // gives Flat.None.
-            Flatness = ((checkUseGouge.Checked ? Flat.FlatZ : Flat.None) | (checkShowMargins.Checked ? Flat.FlatY : Flat.None) | (checkDoubleXDensity.Checked ? Flat.FlatX : Flat.None));
+            Flatness = ((checkFlatZ.Checked ? Flat.FlatZ : Flat.None) | (checkFlatY.Checked ? Flat.FlatY : Flat.None) | (checkFlatX.Checked ? Flat.FlatX : Flat.None));
             // Parsing here uses the invariant culture the boxes are filled in, and text that does
             // not parse leaves 0, so a blank or invalid box sets the value to zero.
             Double.TryParse(stepoverBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out stepover);
@@ -82,10 +82,10 @@ namespace Texturize
             // are skipped and keep their previous values.
             try
             {MenuPosition = ResolveMenuPosition(menuPositionBox.Text);
-            UseGouge = DefaultRadio.Checked;
-            ShowMargins = checkSmooth.Checked;
-            DoubleXDensity = checkCompactMode.Checked;
-            GougeDetail = AmountTrackBar.Value;}
+            UseGouge = radioGouge.Checked;
+            ShowMargins = checkShowMargins.Checked;
+            DoubleXDensity = checkDoubleXDensity.Checked;
+            GougeDetail = gougeDetailTrackBar.Value;}
             catch
             {}
 

@@ -10,41 +10,41 @@ namespace Texturize {
 		private System.ComponentModel.IContainer components;
 		private Button OkButton;
 		private ToolTip toolTip;
-		private Label labelFillMargin;
-		private TextBox stepoverBox;
 		private Label labelFillStepover;
+		private TextBox stepoverBox;
+		private Label labelFillMargin;
 		private TextBox marginBox;
-		private Label labelFlatness;
+		private Label labelJitterX;
 		private TextBox jitterMinXBox;
-		private Label labelJitterMaxY;
+		private Label labelSegmentSize;
 		private TextBox segmentSizeBox;
-		private Label labelJitterMaxZ;
+		private Label labelJitterMin;
 		private TextBox jitterMaxXBox;
-		private Label labelJitterMinY;
-		private Label labelJitterMinZ;
+		private Label labelJitterY;
+		private Label labelJitterMax;
 		private TextBox jitterMinYBox;
 		private TextBox jitterMaxYBox;
-		private Label labelSegmentSize;
-		private Label labelGougeDetail;
+		private Label labelJitterZ;
+		private Label labelFlat;
 		private TextBox jitterMinZBox;
 		private TextBox jitterMaxZBox;
 		private GroupBox OptionsGroup;
-		private CheckBox checkUseGouge;
-		private CheckBox checkShowMargins;
-		private CheckBox checkDoubleXDensity;
+		private CheckBox checkFlatZ;
+		private CheckBox checkFlatY;
+		private CheckBox checkFlatX;
 		private new Button CancelButton;
 		private ComboBox menuPositionBox;
 		private Label labelMenuPosition;
 		private Label TitleLabel;
-		private TrackBar AmountTrackBar;
+		private TrackBar gougeDetailTrackBar;
 		private Label HintLabel;
 		private Label NameLabel;
 		private Label ValueLabel;
 		private GroupBox ModeGroup;
-		private RadioButton DefaultRadio;
-		private RadioButton radioCurved;
-		private CheckBox checkSmooth;
-		private CheckBox checkCompactMode;
+		private RadioButton radioGouge;
+		private RadioButton radioStraight;
+		private CheckBox checkShowMargins;
+		private CheckBox checkDoubleXDensity;
 		private double fillMarginValue;
 		private double fillStepoverValue;
 		private Flat flatnessValue;
@@ -183,15 +183,15 @@ namespace Texturize {
 				UiHelpers.SaveUserConfig(map, ConfigFile, 901, 896);
 				Configuration config = UiHelpers.OpenConfiguration(map, ConfigurationUserLevel.None, 697, 670);
 
-				ReadCheckBoxSetting(config, "DoubleXDensity", checkDoubleXDensity);
+				ReadCheckBoxSetting(config, "DoubleXDensity", checkFlatX);
 				ReadDoubleSetting(config, "JitterMinX", jitterMinXBox);
 				ReadDoubleSetting(config, "JitterMaxX", jitterMaxXBox);
 
-				ReadCheckBoxSetting(config, "ShowMargins", checkShowMargins);
+				ReadCheckBoxSetting(config, "ShowMargins", checkFlatY);
 				ReadDoubleSetting(config, "JitterMinY", jitterMinYBox);
 				ReadDoubleSetting(config, "JitterMaxY", jitterMaxYBox);
 
-				ReadCheckBoxSetting(config, "UseGouge", checkUseGouge);
+				ReadCheckBoxSetting(config, "UseGouge", checkFlatZ);
 				ReadDoubleSetting(config, ResourceAssemblyLoader.DecodeString(822959697), jitterMinZBox);
 				ReadDoubleSetting(config, ResourceAssemblyLoader.DecodeString(822959696), jitterMaxZBox);
 
@@ -200,15 +200,15 @@ namespace Texturize {
 				ReadDoubleSetting(config, ResourceAssemblyLoader.DecodeString(822959701), segmentSizeBox);
 
 				ReadMenuPositionSetting(config, "MenuPosition", menuPositionBox);
-				ReadRadioButtonSetting(config, ResourceAssemblyLoader.DecodeString(822959723), DefaultRadio);
-				ReadCheckBoxSetting(config, ResourceAssemblyLoader.DecodeString(822959722), checkSmooth);
+				ReadRadioButtonSetting(config, ResourceAssemblyLoader.DecodeString(822959723), radioGouge);
+				ReadCheckBoxSetting(config, ResourceAssemblyLoader.DecodeString(822959722), checkShowMargins);
 
-				ReadCheckBoxSetting(config, ResourceAssemblyLoader.DecodeString(822959721), checkCompactMode);
+				ReadCheckBoxSetting(config, ResourceAssemblyLoader.DecodeString(822959721), checkDoubleXDensity);
 				// Flatness is read as an int and goes to the track bar rather than to a text box
 				// like the other numeric settings.
 				int flatness;
 				ReadIntSetting(config, "Flatness", out flatness);
-				UiHelpers2.SetTrackBarMinimum(AmountTrackBar, flatness, 814, 833);
+				UiHelpers2.SetTrackBarMinimum(gougeDetailTrackBar, flatness, 814, 833);
 
 				// This is reached only when every read above succeeded.
 				ApplyControlValues();

@@ -19,8 +19,8 @@ namespace Texturize.Tests
 		public void SettingsSavedWithOkComeBackInANewDialog()
 		{
 			Plugin.Run(new CADView(), Plugin.Ok(
-				"stepoverBox", "7", "segmentSizeBox", "9", "jitterMaxZBox", "-0.5", "checkShowMargins", true,
-				"DefaultRadio", true, "AmountTrackBar", 3, "checkSmooth", true, "checkCompactMode", true,
+				"stepoverBox", "7", "segmentSizeBox", "9", "jitterMaxZBox", "-0.5", "checkFlatY", true,
+				"radioGouge", true, "gougeDetailTrackBar", 3, "checkShowMargins", true, "checkDoubleXDensity", true,
 				"menuPositionBox", "Plugins"));
 
 			TexturizeProperties next = new TexturizeProperties();
@@ -87,7 +87,7 @@ namespace Texturize.Tests
 			Plugin.Run(view, d =>
 			{
 				dialog = d;
-				Plugin.Answer("CancelButton", "stepoverBox", "9", "DefaultRadio", true, "menuPositionBox", "Help")(d);
+				Plugin.Answer("CancelButton", "stepoverBox", "9", "radioGouge", true, "menuPositionBox", "Help")(d);
 			});
 
 			Assert.Equal(2, dialog.FillStepover);
@@ -106,10 +106,10 @@ namespace Texturize.Tests
 				GroupBox mode = Plugin.Field<GroupBox>(dialog, "ModeGroup");
 				GroupBox options = Plugin.Field<GroupBox>(dialog, "OptionsGroup");
 				detailTop = Plugin.Field<Label>(dialog, "NameLabel").Top;
-				Plugin.Field<RadioButton>(dialog, "DefaultRadio").Checked = true;
+				Plugin.Field<RadioButton>(dialog, "radioGouge").Checked = true;
 				gougeHeight = mode.Height;
 				gougeOptionsTop = options.Top - mode.Bottom;
-				Plugin.Field<RadioButton>(dialog, "radioCurved").Checked = true;
+				Plugin.Field<RadioButton>(dialog, "radioStraight").Checked = true;
 				straightHeight = mode.Height;
 				straightOptionsTop = options.Top - mode.Bottom;
 				Plugin.Field<Button>(dialog, "CancelButton").PerformClick();

@@ -32,8 +32,8 @@ namespace Texturize.Tests
 			{ "stepoverBox", "2" }, { "segmentSizeBox", "5" }, { "marginBox", "0" },
 			{ "jitterMinXBox", "0" }, { "jitterMaxXBox", "0" }, { "jitterMinYBox", "0" }, { "jitterMaxYBox", "0" },
 			{ "jitterMinZBox", "-1" }, { "jitterMaxZBox", "-1" },
-			{ "checkDoubleXDensity", false }, { "checkShowMargins", false }, { "checkUseGouge", false },
-			{ "checkSmooth", false }, { "checkCompactMode", false }, { "radioCurved", true },
+			{ "checkFlatX", false }, { "checkFlatY", false }, { "checkFlatZ", false },
+			{ "checkShowMargins", false }, { "checkDoubleXDensity", false }, { "radioStraight", true },
 		};
 
 		static Plugin()

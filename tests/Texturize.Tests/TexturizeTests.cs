@@ -110,7 +110,7 @@ namespace Texturize.Tests
 		{
 			CADView view = Drawing(RegionWithHole());
 
-			Plugin.Run(view, Plugin.Ok("marginBox", "3", "checkSmooth", true));
+			Plugin.Run(view, Plugin.Ok("marginBox", "3", "checkShowMargins", true));
 
 			List<Polyline> lines = Lines(view);
 			Assert.NotEmpty(lines);
@@ -129,7 +129,7 @@ namespace Texturize.Tests
 		{
 			CADView view = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
 
-			Plugin.Run(view, Plugin.Ok("DefaultRadio", true, "AmountTrackBar", 2, "jitterMinZBox", "-100", "jitterMaxZBox", "-100"));
+			Plugin.Run(view, Plugin.Ok("radioGouge", true, "gougeDetailTrackBar", 2, "jitterMinZBox", "-100", "jitterMaxZBox", "-100"));
 
 			List<Polyline> lines = Lines(view);
 			Assert.NotEmpty(lines);
@@ -151,7 +151,7 @@ namespace Texturize.Tests
 			CADView flat = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
 			CADView free = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
 
-			Plugin.Run(flat, Plugin.Ok(jitter.Concat(new object[] { "checkDoubleXDensity", true, "checkShowMargins", true, "checkUseGouge", true }).ToArray()));
+			Plugin.Run(flat, Plugin.Ok(jitter.Concat(new object[] { "checkFlatX", true, "checkFlatY", true, "checkFlatZ", true }).ToArray()));
 			Plugin.Run(free, Plugin.Ok(jitter));
 
 			List<Polyline> lines = Lines(flat);
@@ -186,7 +186,7 @@ namespace Texturize.Tests
 		{
 			CADView view = Drawing(new Region { OutlineCurve = Rectangle(0, 0, 60, 40) });
 
-			Plugin.Run(view, Plugin.Ok("checkCompactMode", true));
+			Plugin.Run(view, Plugin.Ok("checkDoubleXDensity", true));
 
 			List<Point3F> starts = Lines(view).Select(l => l.Points[0].Point).ToList();
 			Assert.Contains(starts, p => p.Y == 0 && p.X == 0);
