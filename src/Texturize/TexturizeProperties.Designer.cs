@@ -235,7 +235,7 @@ namespace Texturize
             this.toolTip.SetToolTip((System.Windows.Forms.Control)this.checkShowMargins, ResourceAssemblyLoader.DecodeString(822959660));
             this.checkShowMargins.UseVisualStyleBackColor = true;
             this.checkDoubleXDensity.AutoSize = true;
-            this.checkDoubleXDensity.Cursor = UiHelpers.LoadCursorForState(616, 527);
+            this.checkDoubleXDensity.Cursor = UiHelpers.GetDefaultCursor(616, 527);
             this.checkDoubleXDensity.Location = new System.Drawing.Point(146, 38);
             this.checkDoubleXDensity.Name = ResourceAssemblyLoader.DecodeString(822959651);
             this.checkDoubleXDensity.Size = new System.Drawing.Size(106, 17);
@@ -370,7 +370,7 @@ namespace Texturize
             this.Name = ResourceAssemblyLoader.DecodeString(822959822);
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = ResourceAssemblyLoader.DecodeString(822959821);
-            this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.HandleClosing);
+            this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.HandleHelpButtonClicked);
             this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.HandleHelpRequest);
             ((System.ComponentModel.ISupportInitialize)(this.gougeDetailTrackBar)).EndInit();
             this.OptionsGroup.ResumeLayout(false);

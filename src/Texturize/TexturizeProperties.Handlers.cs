@@ -38,7 +38,7 @@ namespace Texturize
 
         private MenuPositions ResolveMenuPosition(string s)
         {
-            switch (UiHelpers.TransformString(s, 370, 292))
+            switch (UiHelpers.Trim(s, 370, 292))
             {
                 case "Draw": return MenuPositions.Draw;
                 case "Edit": return MenuPositions.Edit;
@@ -81,7 +81,7 @@ namespace Texturize
             config.AppSettings.Settings.Add(key, value);
         }
 
-        private void LoadSettings()
+        private void ShowHelp()
         {
             try
             {
@@ -94,8 +94,8 @@ namespace Texturize
                         {
                             string text = reader.ReadToEnd();
                             text = text.Replace(ResourceAssemblyLoader.DecodeString(822959739), ResourceAssemblyLoader.DecodeString(822959706));
-                            string path = UiHelpers2.FormatTemplate(UiHelpers2.ResolveLabel(462, 408), ResourceAssemblyLoader.DecodeString(822959738), 931, 923);
-                            UiHelpers2.ApplyTextStyle(path, text, 692, 695);
+                            string path = UiHelpers.CombinePath(UiHelpers.GetFolder(462, 408), ResourceAssemblyLoader.DecodeString(822959738), 931, 923);
+                            UiHelpers.WriteTextFile(path, text, 692, 695);
                             // The help file is opened with the shell's default handler for its
                             // extension, so the path must keep the extension that handler expects.
                             Process.Start(path);
@@ -111,17 +111,17 @@ namespace Texturize
             }
         }
 
-        private void HandleClosing(object sender, CancelEventArgs e)
+        private void HandleHelpButtonClicked(object sender, CancelEventArgs e)
         {
-            this.LoadSettings();
-            // Closing is always cancelled here, so this handler alone never lets the form close;
-            // it shows help instead.
+            this.ShowHelp();
+            // Cancelling the click keeps the form out of its help cursor mode, since help was
+            // shown already.
             e.Cancel = true;
         }
 
         private void HandleHelpRequest(object sender, HelpEventArgs hlpevent)
         {
-            this.LoadSettings();
+            this.ShowHelp();
             // Marking the request handled stops the form from passing the help request on to its
             // parent.
             hlpevent.Handled = true;

@@ -33,12 +33,12 @@ namespace Texturize
             return StringTable.GetCurrentDomain(313, 365);
         }
 
-        internal static string FormatSetting(string format, object value, int key1, int key2)
+        internal static string FormatText(string format, object value, int key1, int key2)
         {
             return global::App.Drawing.ApiAccessors.FormatText(format, value, 844, 831);
         }
 
-        internal static void SetControlName(Control control, string text, int key1, int key2)
+        internal static void SetControlTextOrName(Control control, string text, int key1, int key2)
         {
             // Only a key pair whose XOR is 58 sets the control's text; every other pair sets its
             // Name instead, so both arguments decide which property changes.

@@ -73,7 +73,7 @@ namespace Texturize {
 
 		public TexturizeProperties() {
 			InitializeComponent();
-			SetControlName(TitleLabel, FormatSetting(ResourceAssemblyLoader.DecodeString(822959707), ResourceAssemblyLoader.DecodeString(822959706), 777, 803), 921, 931);
+			SetControlTextOrName(TitleLabel, FormatText(ResourceAssemblyLoader.DecodeString(822959707), ResourceAssemblyLoader.DecodeString(822959706), 777, 803), 921, 931);
 			// The combo box is filled before LoadConfig runs, so the saved menu position has items
 			// to select from when it is read.
 			foreach (var item in presetNames) {
@@ -86,7 +86,7 @@ namespace Texturize {
 		/// The path is built again on every get, and LoadConfig reads it once per load.
 		/// </summary>
 		public string ConfigFile {
-			get { return ObjectAccessors.ConcatStrings(UiHelpers2.ResolveLabel(137, 220), ResourceAssemblyLoader.DecodeString(822959705), 5, 80); }
+			get { return ObjectAccessors.ConcatStrings(UiHelpers.GetFolder(137, 220), ResourceAssemblyLoader.DecodeString(822959705), 5, 80); }
 		}
 
 		/// <summary>
@@ -180,7 +180,7 @@ namespace Texturize {
 			try {
 				var map = new ExeConfigurationFileMap();
 				// The map must point at ConfigFile before the configuration is opened from it.
-				UiHelpers.SaveUserConfig(map, ConfigFile, 901, 896);
+				UiHelpers.SetConfigFile(map, ConfigFile, 901, 896);
 				Configuration config = UiHelpers.OpenConfiguration(map, ConfigurationUserLevel.None, 697, 670);
 
 				ReadCheckBoxSetting(config, "DoubleXDensity", checkFlatX);
@@ -208,7 +208,7 @@ namespace Texturize {
 				// like the other numeric settings.
 				int flatness;
 				ReadIntSetting(config, "Flatness", out flatness);
-				UiHelpers2.SetTrackBarMinimum(gougeDetailTrackBar, flatness, 814, 833);
+				UiHelpers.SetTrackBarValue(gougeDetailTrackBar, flatness, 814, 833);
 
 				// This is reached only when every read above succeeded.
 				ApplyControlValues();

@@ -1,4 +1,6 @@
+using System;
 using System.Configuration;
+using System.IO;
 using System.Windows.Forms;
 
 namespace App.Drawing
@@ -8,7 +10,7 @@ namespace App.Drawing
     /// </summary>
     internal sealed class UiHelpers
     {
-        internal static Cursor LoadCursorForState(int key1, int key2)
+        internal static Cursor GetDefaultCursor(int key1, int key2)
         {
             while (true)
             {
@@ -23,7 +25,7 @@ namespace App.Drawing
         /// <summary>
         /// Points the file map at the config file.
         /// </summary>
-        internal static void SaveUserConfig(ExeConfigurationFileMap map, string fileName, int key1, int key2)
+        internal static void SetConfigFile(ExeConfigurationFileMap map, string fileName, int key1, int key2)
         {
             while (true)
             {
@@ -64,7 +66,7 @@ namespace App.Drawing
         /// <summary>
         /// Returns the text without the white space around it.
         /// </summary>
-        internal static string TransformString(string text, int key1, int key2)
+        internal static string Trim(string text, int key1, int key2)
         {
             while (true)
             {
@@ -72,6 +74,73 @@ namespace App.Drawing
                 {
                     case 86:
                         return text.Trim();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An XOR of 85 gives the folder of the running program and 86 the temporary folder, each
+        /// ending with a separator, since callers join a file name to it by concatenation.
+        /// </summary>
+        internal static string GetFolder(int key1, int key2)
+        {
+            while (true)
+            {
+                switch (key2 ^ key1)
+                {
+                    case 85:
+                        return WithSeparator(AppDomain.CurrentDomain.BaseDirectory);
+                    case 86:
+                        return WithSeparator(Path.GetTempPath());
+                }
+            }
+        }
+
+        private static string WithSeparator(string folder)
+        {
+            return folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? folder : folder + Path.DirectorySeparatorChar;
+        }
+
+        /// <summary>
+        /// Makes the value the track bar's Value.
+        /// </summary>
+        internal static void SetTrackBarValue(TrackBar trackBar, int value, int key1, int key2)
+        {
+            while (true)
+            {
+                switch (key2 ^ key1)
+                {
+                    case 111:
+                        global::Texturize.ApiForwarders.SetTrackBarValue(trackBar, value, 940, 932);
+                        return;
+                }
+            }
+        }
+
+        internal static string CombinePath(string folder, string name, int key1, int key2)
+        {
+            while (true)
+            {
+                switch (key2 ^ key1)
+                {
+                    case 56:
+                        return Path.Combine(folder, name);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the text to the file at the path.
+        /// </summary>
+        internal static void WriteTextFile(string path, string text, int key1, int key2)
+        {
+            while (true)
+            {
+                switch (key2 ^ key1)
+                {
+                    case 3:
+                        File.WriteAllText(path, text);
+                        return;
                 }
             }
         }
