@@ -37,7 +37,7 @@ namespace Texturize
 		/// <summary>
 		/// The length of each texture segment along X, taken from the settings
 		/// </summary>
-		static double FillMarginLength;
+		static double SegmentLength;
 
 		#region Plugin initialization
 		static Texturize()
@@ -45,7 +45,7 @@ namespace Texturize
 			// Initialize the menu item
 			mnuTexture = new ToolStripMenuItem();
 			mnuTexture.Text = Localization.Get("Texturize.Texturize");
-			mnuTexture.ShortcutKeys = ((Keys)(((Keys.Control | Keys.Shift) | Keys.T)));
+			mnuTexture.ShortcutKeys = Keys.Control | Keys.Shift | Keys.T;
 			mnuTexture.ShowShortcutKeys = true;
 		}
 
@@ -171,9 +171,9 @@ namespace Texturize
 			// edge is not right of zero, as long as the selection is wide. The comparison against
 			// double.Epsilon only matches an exact zero.
 			if (Math.Abs(Props.SegmentSize - 0d) < double.Epsilon)
-				FillMarginLength = max.X > 0d ? max.X : max.X - min.X;
+				SegmentLength = max.X > 0d ? max.X : max.X - min.X;
 			else
-				FillMarginLength = Props.SegmentSize;
+				SegmentLength = Props.SegmentSize;
 
 			// Rows that do not advance would never end, so this is reported before anything is added
 			if (Props.FillStepover <= 0d)
@@ -186,7 +186,7 @@ namespace Texturize
 			// Lay out the raw segments over the bounding rectangle
 			for (double y = min.Y + Props.FillMargin; y <= max.Y - Props.FillMargin; y += Props.FillStepover)
 			{
-				for (double x = min.X; x < max.X; x += FillMarginLength)
+				for (double x = min.X; x < max.X; x += SegmentLength)
 				{
 					createSegment(x, y, extras);
 
@@ -195,10 +195,10 @@ namespace Texturize
 						// The extra row is shifted half a segment right and half a stepover up,
 						// giving a staggered pattern; on the first column one more is added half a
 						// segment to the left so the left edge is also covered.
-						createSegment(x + FillMarginLength / 2d, y + Props.FillStepover / 2d, extras);
+						createSegment(x + SegmentLength / 2d, y + Props.FillStepover / 2d, extras);
 
 						if (Math.Abs(x - min.X) < double.Epsilon)
-							createSegment(x - FillMarginLength / 2d, y + Props.FillStepover / 2d, extras);
+							createSegment(x - SegmentLength / 2d, y + Props.FillStepover / 2d, extras);
 					}
 				}
 			}
@@ -409,7 +409,7 @@ namespace Texturize
 			if ((Props.Flatness & TexturizeProperties.Flat.FlatY) != TexturizeProperties.Flat.FlatY)
 				jitterY = RandomRange(Props.JitterMinY, Props.JitterMaxY);
 
-			Point3F end = new Point3F(x + FillMarginLength + jitterX, y + jitterY, 0d);
+			Point3F end = new Point3F(x + SegmentLength + jitterX, y + jitterY, 0d);
 
 			Polyline segment = new Polyline();
 			segment.Add(start);
