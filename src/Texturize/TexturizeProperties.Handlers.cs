@@ -136,11 +136,11 @@ namespace Texturize
             if (disposing)
             {
                 if (components != null)
-{
- components.Dispose  ();
+                {
+                    components.Dispose();
+                }
             }
-            }
-base.Dispose(disposing)  ;
+            base.Dispose(disposing);
         }
     }
 }

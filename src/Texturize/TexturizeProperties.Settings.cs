@@ -19,34 +19,34 @@ namespace Texturize
             Configuration cfg;
             try
             {
-            ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();fileMap.ExeConfigFilename = ConfigFile;
-            cfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
-            // Each axis flag is stored as a separate "True"/"False" string so it can be read back
-            // with Boolean.TryParse.
-            StoreSetting(cfg, "DoubleXDensity", ((Flatness & Flat.FlatX) == Flat.FlatX).ToString());
-            // Numbers use the invariant culture so 0.5 is written as "0.5" on every machine,
-            // matching how the values are read back.
-            StoreSetting(cfg, "JitterMinX", JitterMinX.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "JitterMaxX", JitterMaxX.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "ShowMargins", ((Flatness & Flat.FlatY) == Flat.FlatY).ToString());
-            StoreSetting(cfg, "JitterMaxY", JitterMaxY.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "JitterMinY", JitterMinY.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "UseGouge", ((Flatness & Flat.FlatZ) == Flat.FlatZ).ToString());
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959696), JitterMaxZ.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959697), JitterMinZ.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959703), FillStepover.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "FillMargin", FillMargin.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959701), SegmentSize.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, "MenuPosition", menuPositionBox.Text);
-            StoreSetting(cfg, "Flatness", gougeDetailTrackBar.Value.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959722), checkShowMargins.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959721), checkDoubleXDensity.Checked.ToString(CultureInfo.InvariantCulture));
-            StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959723), radioGouge.Checked.ToString(CultureInfo.InvariantCulture));
-            cfg.Save();
+                ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
+                fileMap.ExeConfigFilename = ConfigFile;
+                cfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+                // Each axis flag is stored as a separate "True"/"False" string so it can be read back
+                // with Boolean.TryParse.
+                StoreSetting(cfg, "DoubleXDensity", ((Flatness & Flat.FlatX) == Flat.FlatX).ToString());
+                // Numbers use the invariant culture so 0.5 is written as "0.5" on every machine,
+                // matching how the values are read back.
+                StoreSetting(cfg, "JitterMinX", JitterMinX.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "JitterMaxX", JitterMaxX.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "ShowMargins", ((Flatness & Flat.FlatY) == Flat.FlatY).ToString());
+                StoreSetting(cfg, "JitterMaxY", JitterMaxY.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "JitterMinY", JitterMinY.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "UseGouge", ((Flatness & Flat.FlatZ) == Flat.FlatZ).ToString());
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959696), JitterMaxZ.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959697), JitterMinZ.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959703), FillStepover.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "FillMargin", FillMargin.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959701), SegmentSize.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, "MenuPosition", menuPositionBox.Text);
+                StoreSetting(cfg, "Flatness", gougeDetailTrackBar.Value.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959722), checkShowMargins.Checked.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959721), checkDoubleXDensity.Checked.ToString(CultureInfo.InvariantCulture));
+                StoreSetting(cfg, ResourceAssemblyLoader.DecodeString(822959723), radioGouge.Checked.ToString(CultureInfo.InvariantCulture));
+                cfg.Save();
             }
             catch (Exception)
             {
-                
             }
         }
 
@@ -57,7 +57,7 @@ namespace Texturize
             double segment;
             // Flatness is rebuilt from three check boxes, each adding one axis bit; all unchecked
             // gives Flat.None.
-            Flatness = ((checkFlatZ.Checked ? Flat.FlatZ : Flat.None) | (checkFlatY.Checked ? Flat.FlatY : Flat.None) | (checkFlatX.Checked ? Flat.FlatX : Flat.None));
+            Flatness = (checkFlatZ.Checked ? Flat.FlatZ : Flat.None) | (checkFlatY.Checked ? Flat.FlatY : Flat.None) | (checkFlatX.Checked ? Flat.FlatX : Flat.None);
             // Parsing here uses the invariant culture the boxes are filled in, and text that does
             // not parse leaves 0, so a blank or invalid box sets the value to zero.
             Double.TryParse(stepoverBox.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out stepover);
@@ -81,11 +81,13 @@ namespace Texturize
             // If the menu position text cannot be resolved, the assignments after it in this block
             // are skipped and keep their previous values.
             try
-            {MenuPosition = ResolveMenuPosition(menuPositionBox.Text);
-            UseGouge = radioGouge.Checked;
-            ShowMargins = checkShowMargins.Checked;
-            DoubleXDensity = checkDoubleXDensity.Checked;
-            GougeDetail = gougeDetailTrackBar.Value;}
+            {
+                MenuPosition = ResolveMenuPosition(menuPositionBox.Text);
+                UseGouge = radioGouge.Checked;
+                ShowMargins = checkShowMargins.Checked;
+                DoubleXDensity = checkDoubleXDensity.Checked;
+                GougeDetail = gougeDetailTrackBar.Value;
+            }
             catch
             {}
 
