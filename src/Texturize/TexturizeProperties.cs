@@ -183,6 +183,8 @@ namespace Texturize {
 				UiHelpers.SetConfigFile(map, ConfigFile, 901, 896);
 				Configuration config = UiHelpers.OpenConfiguration(map, ConfigurationUserLevel.None, 697, 670);
 
+				// The flat X, Y and Z boxes are kept under the keys DoubleXDensity, ShowMargins and
+				// UseGouge, and the gouge detail under Flatness: saved settings use those keys.
 				ReadCheckBoxSetting(config, "DoubleXDensity", checkFlatX);
 				ReadDoubleSetting(config, "JitterMinX", jitterMinXBox);
 				ReadDoubleSetting(config, "JitterMaxX", jitterMaxXBox);
