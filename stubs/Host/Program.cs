@@ -54,6 +54,9 @@ namespace Host
 			foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
 				LoadPlugin(ui, file);
 
+			// A host outlives a failing command. Mono's menu item throws on its own mouse-up once the
+			// command has moved it to another menu; the error goes to standard error, not the drawing's output.
+			Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
 			Application.Run(window);
 		}
 
